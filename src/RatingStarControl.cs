@@ -34,6 +34,7 @@ namespace RatingStar
             if (width <=0 )
             {
                 this.AutoSize = true;
+                this.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             }
             else
             {

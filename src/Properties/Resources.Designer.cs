@@ -1,0 +1,38 @@
+namespace RatingStar.Properties {
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("RatingStar.Properties.Resources", typeof(Resources).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap rating_off {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("rating_off")));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap rating_on {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("rating_on")));
+            }
+        }
+        
+        internal static global::System.Drawing.Bitmap rating_over {
+            get {
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("rating_over")));
+            }
+        }
+    }
+}
